@@ -25,7 +25,7 @@ public class BigBoyResearchData : IResearchNodesData, IModData {
     TrainStationFuelProto bbFuel4014 = registrator.PrototypesDb.GetOrThrow<TrainStationFuelProto>(BigBoyIds.StationFuelBigBoy4014);
 
     TenderWagonProto bbTender = registrator.PrototypesDb.GetOrThrow<TenderWagonProto>(BigBoyIds.TenderBigBoyCoal);
-    TenderWagonProto bbTenger4014 = registrator.PrototypesDb.GetOrThrow<TenderWagonProto>(BigBoyIds.TenderBigBoyOil);
+    TenderWagonProto bbTender4014 = registrator.PrototypesDb.GetOrThrow<TenderWagonProto>(BigBoyIds.TenderBigBoyOil);
 
     // Unlocks only after both the hydrogen and diesel tier-2 locomotive nodes are researched; cost
     // is 208.
@@ -53,9 +53,9 @@ public class BigBoyResearchData : IResearchNodesData, IModData {
         .SetGridPosition(new Vector2i(136, 0)) // position in the tree
         .AddUnit(new ProtoWithIconUnlock(bb4014))
         .AddUnit(new ProtoWithIconUnlock(bbFuel4014))
-        .AddUnit(new ProtoWithIconUnlock(bbTenger4014))
+        .AddUnit(new ProtoWithIconUnlock(bbTender4014))
         .AddIcon(bb4014)
-        .AddIcon(bbTenger4014)
+        .AddIcon(bbTender4014)
         .BuildAndAdd();
     // Same override as the first node: the final position is (136, -9), four columns right of the
     // 4000 node on the same row.
