@@ -1,4 +1,3 @@
-using BigBoy;
 using Mafi;
 using Mafi.Base;
 using Mafi.Base.Prototypes.Trains;
