@@ -15,9 +15,9 @@ public class BigBoyResearchData : IResearchNodesData, IModData {
     
     // GetOrThrow fails registration if any base-game node or mod proto is not yet registered, so
     // those must be added before this runs.
-    ResearchNodeProto hydrogen = registrator.PrototypesDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.HydrogenLocomotiveT2);
-    ResearchNodeProto diesel   = registrator.PrototypesDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.DieselLocomotiveT2);
-    ResearchNodeProto lab4 = registrator.PrototypesDb.GetOrThrow<ResearchNodeProto>(Mafi.Base.Ids.Research.ResearchLab4);
+    ResearchNodeProto hydrogen = registrator.PrototypesDb.GetOrThrow<ResearchNodeProto>(Ids.Research.HydrogenLocomotiveT2);
+    ResearchNodeProto diesel   = registrator.PrototypesDb.GetOrThrow<ResearchNodeProto>(Ids.Research.DieselLocomotiveT2);
+    ResearchNodeProto lab4 = registrator.PrototypesDb.GetOrThrow<ResearchNodeProto>(Ids.Research.ResearchLab4);
 
     LocomotiveProto bb = registrator.PrototypesDb.GetOrThrow<LocomotiveProto>(BigBoyIds.LocomotiveBigBoy);
     LocomotiveProto bb4014 = registrator.PrototypesDb.GetOrThrow<LocomotiveProto>(BigBoyIds.LocomotiveBigBoy4014);
