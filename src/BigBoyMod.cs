@@ -340,7 +340,7 @@ public sealed class BigBoyMod : DataOnlyMod {
             "Assets/Big Boy/bigboy_tender.prefab"
             , loco.Graphics.CarWidthMeters, loco.Graphics.CarHeightMeters
             , 0.6101f
-            , loco.Graphics.DefaultColor, loco.Graphics.OrderInBuildMenu + (0.5f)
+            , loco.Graphics.DefaultColor, loco.Graphics.OrderInBuildMenu + 0.5f
             , "Assets/Big Boy/Icons/bigboy_tender_icon.png"
             , "FrontBogie", ""
             , "FrontCoupler", "RearCoupler", "", ""
@@ -420,7 +420,7 @@ public sealed class BigBoyMod : DataOnlyMod {
             "Assets/Big Boy/bigboy_tender_oil.prefab"
             , loco.Graphics.CarWidthMeters, loco.Graphics.CarHeightMeters
             , 0.6101f
-            , loco.Graphics.DefaultColor, loco.Graphics.OrderInBuildMenu + (0.5f)
+            , loco.Graphics.DefaultColor, loco.Graphics.OrderInBuildMenu + 0.5f
             , "Assets/Big Boy/Icons/bigboy_tender_oil_icon.png"
             , "FrontBogie", ""
             , "FrontCoupler", "RearCoupler", "", ""
