@@ -48,13 +48,13 @@ public sealed class BigBoyMod : DataOnlyMod {
         // empty graphics spec.
         var t2 = protosDb.GetOrThrow<LocomotiveProto>(
             new DynamicEntityProto.ID("LocomotiveT2Steam"));
-        EntityCostsTpl costs = Costs.Build
+        EntityCosts costs = Costs.Build
             .Product(200, Ids.Products.VehicleParts3)
             .Steel(200)
             .Workers(2)
             .Priority(0)
-            .MaintenanceT2(20.ToFix32());
-        EntityCosts costs2 = costs.MapToEntityCosts(registrator);
+            .MaintenanceT2(20.ToFix32())
+            .MapToEntityCosts(registrator);
         // The tank ID is derived from the loco ID plus the product, so each loco and fuel pair
         // gets its own tank proto ID.
         var defaultFuelTank = new LocomotiveFuelTankProto(
@@ -78,7 +78,7 @@ public sealed class BigBoyMod : DataOnlyMod {
         const int weight = 345;
         var bigBoyProto = new LocomotiveProto(BigBoyIds.LocomotiveBigBoy,
             Proto.CreateStr(BigBoyIds.LocomotiveBigBoy, "Union Pacific Big Boy 4000"),
-            costs2, defaultFuelTank,
+            costs, defaultFuelTank,
             13.Tiles(), 5.0.Meters(), 3.0.Meters(), maxSpeedKmh.Kmh(),
             mass.ToFix32(), weight.ToFix32(),
             1800.ToFix32(),
@@ -123,13 +123,13 @@ public sealed class BigBoyMod : DataOnlyMod {
         ProtosDb protosDb = registrator.PrototypesDb;
         var t2 = protosDb.GetOrThrow<LocomotiveProto>(
             new DynamicEntityProto.ID("LocomotiveT2Steam"));
-        EntityCostsTpl costs = Costs.Build
+        EntityCosts costs = Costs.Build
             .Product(200, Ids.Products.VehicleParts3)
             .Steel(200)
             .Workers(2)
             .Priority(0)
-            .MaintenanceT2(18.ToFix32());
-        EntityCosts costs2 = costs.MapToEntityCosts(registrator);
+            .MaintenanceT2(18.ToFix32())
+            .MapToEntityCosts(registrator);
 
         // Heavy oil uses a fixed 80% pollution ratio instead of the coal ratio constant, and it
         // burns longer per fill (10 minutes against 8 for coal).
@@ -153,7 +153,7 @@ public sealed class BigBoyMod : DataOnlyMod {
         const int weight = 345;
         var bigBoy4014Proto = new LocomotiveProto(BigBoyIds.LocomotiveBigBoy4014,
             Proto.CreateStr(BigBoyIds.LocomotiveBigBoy4014, "Union Pacific Big Boy 4014"),
-            costs2, defaultFuelTankOil,
+            costs, defaultFuelTankOil,
             13.Tiles(), 5.0.Meters(), 3.0.Meters(), maxSpeedKmh.Kmh(),
             mass.ToFix32(), weight.ToFix32(),
             1800.ToFix32(),
@@ -248,9 +248,7 @@ public sealed class BigBoyMod : DataOnlyMod {
                 "[4][4][4][4][4]",
                 "[4][4][4][4][4]");
 
-        // Chained straight into MapToEntityCosts, whereas the locos keep the template in a
-        // separate variable. The result is the same.
-        var costs2 = Costs.Build
+        var costs = Costs.Build
             .Product(10, Ids.Products.VehicleParts3)
             .Steel(20)
             .Workers(2)
@@ -275,7 +273,7 @@ public sealed class BigBoyMod : DataOnlyMod {
             Proto.CreateStr(BigBoyIds.StationFuelBigBoy4014,
                 "Big Boy 4014 Fuel Station"),
             tileLayout,
-            costs2,
+            costs,
             trajectoryData,
             3.Ticks(),
             50.Kw(),
@@ -322,11 +320,11 @@ public sealed class BigBoyMod : DataOnlyMod {
             , Quantity.One
         );
 
-        EntityCostsTpl costs = Costs.Build
+        EntityCosts costs = Costs.Build
             .Product(80, Ids.Products.VehicleParts3)
             .Steel(100)
-            .Priority(0);
-        EntityCosts costs2 = costs.MapToEntityCosts(registrator);
+            .Priority(0)
+            .MapToEntityCosts(registrator);
 
         TrainCarSoundSpecs tenderSounds = LocomotivesData.CreateWagonSounds(
             (SoundFalloff)40,
@@ -357,7 +355,7 @@ public sealed class BigBoyMod : DataOnlyMod {
                 "Big Boy Coal Tender",
                 "Auxiliary tender carrying extra coal and water for the Big Boy 4000. " +
                 "Must be placed directly behind a Big Boy locomotive or another Big Boy tender."),
-            costs2,
+            costs,
             defaultFuelTank,
             7.Tiles(),
             5.0.Meters(),
@@ -404,11 +402,11 @@ public sealed class BigBoyMod : DataOnlyMod {
             , Quantity.One
         );
 
-        EntityCostsTpl costs = Costs.Build
+        EntityCosts costs = Costs.Build
             .Product(80, Ids.Products.VehicleParts3)
             .Steel(100)
-            .Priority(0);
-        EntityCosts costs2 = costs.MapToEntityCosts(registrator);
+            .Priority(0)
+            .MapToEntityCosts(registrator);
 
         TrainCarSoundSpecs tenderSounds = LocomotivesData.CreateWagonSounds(
             (SoundFalloff)40,
@@ -437,7 +435,7 @@ public sealed class BigBoyMod : DataOnlyMod {
                 "Auxiliary tender carrying extra heavy oil and water for the Big Boy 4014. " +
                 "Refuels at the Big Boy 4014 Fuel Station. Must be placed directly behind a " +
                 "Big Boy 4014 or another oil tender."),
-            costs2,
+            costs,
             defaultFuelTank,
             7.Tiles(),
             5.0.Meters(),
