@@ -4,11 +4,7 @@ using Mafi.Core.Prototypes;
 namespace Mafi.Core.Entities.Static;
 
 public abstract class StaticEntityProto : Proto {
-    protected StaticEntityProto(ID id, Str strings, EntityCosts costs) : base(id, strings) {
-        Costs = costs;
-    }
-
-    public EntityCosts Costs { get; }
+    protected StaticEntityProto(ID id, Str strings) : base(id, strings) { }
 
     public new sealed class ID : Proto.ID {
         public ID(string value) : base(value) { }

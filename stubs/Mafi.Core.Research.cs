@@ -8,12 +8,11 @@ namespace Mafi.Core.Research;
 public sealed class ResearchNodeProto : Proto {
     public ResearchNodeProto(ID id, Str strings, int cost, IReadOnlyList<ResearchNodeProto> parents,
             IReadOnlyList<Proto.ID> requiredProtos, IReadOnlyList<ProtoWithIconUnlock> units,
-            IReadOnlyList<Proto> icons, Vector2i gridPosition) : base(id, strings) {
+            Vector2i gridPosition) : base(id, strings) {
         Cost = cost;
         Parents = parents;
         RequiredProtos = requiredProtos;
         Units = units;
-        Icons = icons;
         GridPosition = gridPosition;
     }
 
@@ -24,8 +23,6 @@ public sealed class ResearchNodeProto : Proto {
     public IReadOnlyList<Proto.ID> RequiredProtos { get; }
 
     public IReadOnlyList<ProtoWithIconUnlock> Units { get; }
-
-    public IReadOnlyList<Proto> Icons { get; }
 
     public Vector2i GridPosition { get; set; }
 
@@ -51,7 +48,6 @@ public sealed class ResearchNodeProtoBuilder {
         private readonly List<ResearchNodeProto> m_parents = new List<ResearchNodeProto>();
         private readonly List<Proto.ID> m_requiredProtos = new List<Proto.ID>();
         private readonly List<ProtoWithIconUnlock> m_units = new List<ProtoWithIconUnlock>();
-        private readonly List<Proto> m_icons = new List<Proto>();
         private string m_description = "";
         private Vector2i m_gridPosition;
 
@@ -87,14 +83,11 @@ public sealed class ResearchNodeProtoBuilder {
             return this;
         }
 
-        public State AddIcon(Proto proto) {
-            m_icons.Add(proto);
-            return this;
-        }
+        public State AddIcon(Proto proto) => this;
 
         public ResearchNodeProto BuildAndAdd() {
             var node = new ResearchNodeProto(m_id, Proto.CreateStr(m_id, m_name, m_description), m_cost,
-                m_parents, m_requiredProtos, m_units, m_icons, m_gridPosition);
+                m_parents, m_requiredProtos, m_units, m_gridPosition);
             m_protosDb.Add(node);
             return node;
         }

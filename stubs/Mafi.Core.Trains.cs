@@ -129,7 +129,7 @@ public sealed class TrainStationFuelProto : StaticEntityProto {
     public TrainStationFuelProto(ID id, Str strings, EntityLayout layout, EntityCosts costs,
             TrainTrackTrajectoryData trajectory, Duration duration, Electricity power,
             ImmutableArray<AnimationParams> animations, Gfx graphics, RelTile1f? length, Duration? refuelDuration,
-            Upoints? upoints, bool flagA, bool flagB, bool flagC) : base(id, strings, costs) {
+            Upoints? upoints, bool flagA, bool flagB, bool flagC) : base(id, strings) {
         Layout = layout;
         Trajectory = trajectory;
     }
